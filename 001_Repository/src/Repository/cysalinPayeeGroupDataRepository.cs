@@ -3,10 +3,11 @@ using Core.Repository;
 using System.Data.Common;
 using velriTra.Domain;
 using MyLibrary;
+using velriTra.Interface.Repository;
 
 namespace velriTra.Repository
 {
-    public class cysalinPayeeGroupDataRepository : GenericADORepository<cysalinPayeeGroupData>, IDisposable
+    public class cysalinPayeeGroupDataRepository : GenericADORepository<cysalinPayeeGroupData>, ItsbPayeeGroupDataRepository, IDisposable
     {
         public cysalinPayeeGroupDataRepository(string pConnectionString, string pProviderName)
             : base(pConnectionString, pProviderName)

@@ -8,12 +8,12 @@ namespace velriTra.Interface.AutoMapperProfile
 {
     public class cysalinPayeeGroupDataProfile : Profile
     {
-        protected override void Configure()
+        public cysalinPayeeGroupDataProfile()
         {
             //entity to dto
-            Mapper.CreateMap<cysalinPayeeGroupData, cysalinPayeeGroupDataDTO>();
+            CreateMap<cysalinPayeeGroupData, cysalinPayeeGroupDataDTO>();
 
-            Mapper.CreateMap<cysalinPayeeGroupDataDTO, cysalinPayeeGroupData>();
+            CreateMap<cysalinPayeeGroupDataDTO, cysalinPayeeGroupData>();
             ;
         }
     }
