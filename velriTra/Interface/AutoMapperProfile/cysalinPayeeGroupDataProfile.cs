@@ -1,6 +1,5 @@
 using velriTra.Domain;
 using velriTra.Domain.DTOs;
-using velriTra.Interface.AutoMapperProfile;
 using AutoMapper;
 
 
@@ -14,7 +13,6 @@ namespace velriTra.Interface.AutoMapperProfile
             CreateMap<cysalinPayeeGroupData, cysalinPayeeGroupDataDTO>();
 
             CreateMap<cysalinPayeeGroupDataDTO, cysalinPayeeGroupData>();
-            ;
         }
     }
 }
