@@ -30,7 +30,6 @@ namespace velriTra.Service
         {
             using (TransactionScope TraScope = new TransactionScope())
             {
-                Transaction CurrentTransaction = Transaction.Current;
                 Int32 resultValue = 0;
                 try
                 {
