@@ -2,10 +2,6 @@ using System;
 
 namespace velriTra.Domain
 {
-    #region
-
-    #endregion
-
     [Serializable()]
     public class cysalinPayeeGroupData
     {

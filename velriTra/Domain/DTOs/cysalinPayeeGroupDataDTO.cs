@@ -2,11 +2,6 @@ using System;
 
 namespace velriTra.Domain.DTOs
 {
-    #region
-
-    #endregion
-
-
     [Serializable()]
     public class cysalinPayeeGroupDataDTO
     {
